@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace InstallRunnerProc
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            // Expects two arguments: the installer path and the install folder.
+            var cmdFilePath = args[0];
+            var cmdLine = string.Format("/qb /i \"{0}\"", cmdFilePath);
+            // Close running copies first so the installer can replace their files.
+            KillIxrinix();
+            var psi = new ProcessStartInfo("msiexec.exe",cmdLine);
+            var proc = new Process { StartInfo = psi };
+            proc.Start();
+            // Wait for msiexec to finish so the relaunch starts the newly installed build.
+            proc.WaitForExit();
+            RelaunchIxrinix(args[1]);
+        }
+
+        private static void KillIxrinix()
+        {
+            try
+            {
+                foreach (var process in Process.GetProcessesByName("IxriNixPro"))
+                    process.Kill();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static void RelaunchIxrinix(string installDir)
+        {
+            var psi = new ProcessStartInfo(Path.Combine(installDir, "IxriNixPro.exe"));
+            psi.WorkingDirectory = installDir;
+
+            var pathVar = Environment.GetEnvironmentVariable("Path");
+            // This process-level PATH change reaches only this process and the relaunched app.
+            if (!pathVar.Contains(installDir))
+                Environment.SetEnvironmentVariable("PATH",pathVar + ";" + installDir);
+
+            var proc = new Process { StartInfo = psi };
+            proc.Start();
+            proc.WaitForExit();
+        }
+    }
+}
