@@ -38,7 +38,7 @@ namespace InstallRunnerProc
             var psi = new ProcessStartInfo(Path.Combine(installDir, "IxriNixPro.exe"));
             psi.WorkingDirectory = installDir;
 
-            var pathVar = Environment.GetEnvironmentVariable("Path");
+            var pathVar = Environment.GetEnvironmentVariable("PATH");
             // This process-level PATH change reaches only this process and the relaunched app.
             if (!pathVar.Contains(installDir))
                 Environment.SetEnvironmentVariable("PATH",pathVar + ";" + installDir);
