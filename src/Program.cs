@@ -26,7 +26,15 @@ namespace InstallRunnerProc
             try
             {
                 foreach (var process in Process.GetProcessesByName("IxriNixPro"))
-                    process.Kill();
+                {
+                    try
+                    {
+                        process.Kill();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
             catch (Exception)
             {
@@ -40,7 +48,7 @@ namespace InstallRunnerProc
 
             var pathVar = Environment.GetEnvironmentVariable("PATH");
             // This process-level PATH change reaches only this process and the relaunched app.
-            if (!pathVar.Contains(installDir))
+            if (Array.IndexOf(pathVar.Split(Path.PathSeparator), installDir) < 0)
                 Environment.SetEnvironmentVariable("PATH",pathVar + ";" + installDir);
 
             var proc = new Process { StartInfo = psi };
