@@ -9,8 +9,8 @@ namespace InstallRunnerProc
         static void Main(string[] args)
         {
             // Expects two arguments: the installer path and the install folder.
-            var cmdFilePath = args[0];
-            var cmdLine = string.Format("/qb /i \"{0}\"", cmdFilePath);
+            var installerPath = args[0];
+            var cmdLine = string.Format("/qb /i \"{0}\"", installerPath);
             // Close running copies first so the installer can replace their files.
             KillIxrinix();
             var psi = new ProcessStartInfo("msiexec.exe",cmdLine);
